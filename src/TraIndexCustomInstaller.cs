@@ -62,7 +62,6 @@ namespace TraIndexCustomInstaller
             // stays in the file with an empty value.
             if (File.Exists(this.iniPath))
             {
-                new IniConfigManager(this.iniPath);
                 Helper.WriteIniEntryWrapper(this.iniPath, TraIndexCustomInstaller.traIniSection, TraIndexCustomInstaller.traIniKey, string.Empty);
             }
         }
